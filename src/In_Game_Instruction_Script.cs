@@ -1,0 +1,16 @@
+using UnityEngine;
+
+#pragma warning disable 1591
+
+[System.Serializable]
+public class In_Game_Instruction_Script : MonoBehaviour
+{
+    /// <summary>
+    /// Fixed pixel positions with no GUI matrix, so the labels do not scale with the screen.
+    /// </summary>
+    public void OnGUI()
+    {
+        GUI.Label(new Rect(130, 5, 500, 100), "RC4187");
+        GUI.Label(new Rect(130, 20, 500, 100), "WASD or ARROW keys or XBOX 360 controller.");
+    }
+}
