@@ -459,8 +459,8 @@ public class RaceManager : MonoBehaviour
 
 		// Shows a number each time the countdown crosses a whole second, and "RACE!" when it
 		// passes zero. From 5.0 that gives 4, 3, 2, 1, RACE!.
-		int ipt = Mathf.FloorToInt(prevTime);
-		if (ipt != Mathf.FloorToInt(raceCountdown))
+		int ipt = Mathf.CeilToInt(raceCountdown);
+		if (ipt != Mathf.CeilToInt(prevTime))
 		{
 			if (ipt > 0) DoFloaty(ipt.ToString(), playerRacer.transform.position);
 			else DoFloaty("RACE!", playerRacer.transform.position);
@@ -718,3 +718,10 @@ public class RaceManager : MonoBehaviour
 	{
 	}
 }
+
+/// <summary>
+/// Saved as "RaceMode": menuScript saves 0 for free ride.
+/// </summary>
+public enum RaceMode { FreeRide, TimeTrial, Race }
+
+public enum RaceState { PreRace, Racing, PostRace }

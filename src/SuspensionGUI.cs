@@ -95,3 +95,5 @@ public class SuspensionGUI : MonoBehaviour {
 		dampening = dampeningDefault;
 	}
 }
+
+public enum Placement { Left, Right }

@@ -545,3 +545,11 @@ public class menuScript : MonoBehaviour
     }
   }
 }
+
+public enum MenuState { Main, Play }
+
+/// <summary>
+/// Each member is its index in buttonNames. ShowControls shares the "Steering" slot, the focus name
+/// of the "Hold for Controls" button while a controller is connected.
+/// </summary>
+public enum buttons { Play, Customize, Credits, Exit, Race, ClockRace, FreeRide, BackToMenu, Esay, Medium, Hard, ToggleSteering, ToggleThrottle, ShowControls = 11 }
