@@ -59,10 +59,12 @@ public static class Game
                     Frames(1);
                     return;
                 case "click":
-                    bool numbered = words.Length > 2 && int.TryParse(last, out int n);
-                    GUI.Press(numbered ? allButLast : rest, numbered ? int.Parse(last) : 1);
+                    int n = 1;
+                    bool numbered = words.Length > 2 && int.TryParse(last, out n);
+                    string target = numbered ? allButLast : rest;
+                    GUI.Press(target, numbered ? n : 1);
                     Frames(1);
-                    if (!GUI.pressFound) Console.WriteLine("No button \"" + (numbered ? allButLast : rest) + "\" was drawn");
+                    if (!GUI.pressFound) Console.WriteLine("No button \"" + target + "\" was drawn");
                     return;
                 case "slide": GUI.Slide(allButLast, float.Parse(last)); Frames(1); return;
                 case "drive": Drive(Find(words[1]), Find(words[2])); return;

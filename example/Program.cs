@@ -1,7 +1,6 @@
 // The start of the game: plays the Unity engine's part through the stand-in in stubs/. It sets up
 // each scene's objects in code, runs the frames and takes typed commands (see README).
 using System;
-using System.Globalization;
 
 public static class Program
 {

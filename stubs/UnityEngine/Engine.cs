@@ -17,7 +17,6 @@ namespace UnityEngine
 
         internal const float frameTime = 0.02f;
         internal static int level;
-        internal static string levelName;
         internal static bool quit;
 
         /// <summary>Forgets the scenes, objects, saved prefs, time and input, as on a fresh install.</summary>
@@ -53,10 +52,9 @@ namespace UnityEngine
             foreach (GameObject g in scene.ToList()) Kill(g);
             doomed.Clear();
             level = index;
-            levelName = indices.First(p => p.Value == index).Key;
             builds[index]();
             foreach (GameObject g in scene.ToList()) if (g.activeInHierarchy) Send(g, "Awake");
-            Console.WriteLine("Loaded scene " + index + " \"" + levelName + "\"");
+            Console.WriteLine("Loaded scene " + index + " \"" + indices.First(p => p.Value == index).Key + "\"");
             return true;
         }
 
