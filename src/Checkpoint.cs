@@ -13,7 +13,8 @@ public class Checkpoint : MonoBehaviour
     /// </summary>
     public void Start()
     {
-        raceManager = (RaceManager)GameObject.Find("RaceManager").GetComponent(typeof(RaceManager));
+        GameObject raceManagerObject = GameObject.Find("RaceManager");
+        if (raceManagerObject) raceManager = (RaceManager)raceManagerObject.GetComponent(typeof(RaceManager));
         if (!raceManager)
         {
             Debug.LogError(("Checkpoint " + this.name) + " could not find RaceManager!");

@@ -241,9 +241,10 @@ public class RaceManager : MonoBehaviour
 	{
 		if (time == Mathf.Infinity) return "--:--.--";
 
+		// Rounded to hundredths first, so 59.996 gives "1:00.00".
+		time = Mathf.Round(time * 100) / 100.0f;
 		int minutes = Mathf.FloorToInt(time / 60.0f);
 		int seconds = Mathf.FloorToInt(time) % 60;
-		// Hundredths are rounded but seconds are floored, so 59.996 gives "0:59.00".
 		int hundredths = (int)(Mathf.Round(time * 100) % 100.0f);
 
 		string timeString = "";
@@ -634,10 +635,11 @@ public class RaceManager : MonoBehaviour
 		// Before any checkpoint is passed, in free ride and after the race the truck is only set
 		// upright in place; otherwise it moves to its last checkpoint.
 		if (raceMode == RaceMode.FreeRide || racer.lastCheckpoint == racer.targetCheckpoint || state == RaceState.PostRace)
-			racer.gameObject.rigidbody.transform.rotation = Quaternion.identity;
+			racer.gameObject.rigidbody.transform.rotation = Quaternion.Euler(0, racer.gameObject.rigidbody.transform.eulerAngles.y, 0);
 		else
 		{
-			racer.gameObject.rigidbody.MovePosition(checkpoints[racer.lastCheckpoint].transform.position);
+			// Set on the transform at once, so that GetClosestWaypoint reads the new position.
+			racer.gameObject.rigidbody.transform.position = checkpoints[racer.lastCheckpoint].transform.position;
 			racer.gameObject.rigidbody.transform.rotation = checkpoints[racer.lastCheckpoint].transform.rotation;
 		}
 

@@ -32,17 +32,17 @@ public class Slideshow : MonoBehaviour
             return;
         }
         // With the defaults fadeSpeed 1 and imageTime 3, changeTime is now+3 and fadeTime is
-        // now+1. That gives one second of fade-in and two of fade-out.
+        // now+1. That gives one second of fade-in and two of fade-out; fadeSpeed scales the fade-out.
         changeTime = Time.time + imageTime;
-        fadeTime = (changeTime - 2.0f) / fadeSpeed;
+        fadeTime = changeTime - 2.0f / fadeSpeed;
         alpha = 0;
         index += 1;
     }
     public virtual void FinishImage()
     {
-        // Fade-out starts now. With fadeSpeed 1, the next image comes one second later.
+        // Fade-out starts now. The next image comes 1 / fadeSpeed seconds later.
         fadeTime = Time.time;
-        changeTime = (fadeTime + 1.0f) / fadeSpeed;
+        changeTime = fadeTime + 1.0f / fadeSpeed;
     }
     public void Update()
     {
@@ -89,7 +89,8 @@ public class Slideshow : MonoBehaviour
         Color color = GUI.color;
         color.a = a;
         GUI.color = color;
-        GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), images[index]);
+        // index is still -1 when an empty images array loads loadScene at once.
+        if (index >= 0) GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), images[index]);
     }
 
     public Slideshow()

@@ -338,11 +338,11 @@ public class levelSelctScript : MonoBehaviour
     }
     /// <summary>
     /// From the right column, 3 and 7 jump to the menu button (12), and 11 reaches it by adding 1.
-    /// Right from 12 does nothing.
+    /// Right from 12 does nothing, and keeps previousIndex for Left.
     /// </summary>
     public void OnControllerRight()
     {
-        if (buttonIndex != previousIndex)
+        if (buttonIndex != previousIndex && buttonIndex != 12)
         {
             previousIndex = buttonIndex;
         }

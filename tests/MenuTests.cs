@@ -116,7 +116,7 @@ public class MenuTests : GameTest
         Assert.Contains("press the B button", Run("pad pocket", "show"));
         Run("key RightArrow", "key RightArrow", "key RightArrow", "key DownArrow");
         Assert.Contains("Button \"Level8TextureFocused\" [Level11] (disabled) (focus)", Run("show"));
-        Run("key RightArrow", "key UpArrow", "key LeftArrow");
+        Run("key RightArrow", "key UpArrow", "key RightArrow", "key LeftArrow");
         Assert.Equal("Level11", Focus());
         Run("key LeftArrow", "key UpArrow", "key LeftArrow", "key LeftArrow", "key LeftArrow");
         Assert.Equal("Level1", Focus());

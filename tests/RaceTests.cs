@@ -119,7 +119,7 @@ public class RaceTests : GameTest
         StartRace("Time Trial");
         Part<Transform>("PlayerTruck").rotation = new Quaternion(0, 1, 0, 0);
         Run("drive PlayerTruck Waypoint1", "click Reset Truck");
-        Assert.Equal("(40, 0, 80), rotation = (0, 0, 0, 1)", Field("PlayerTruck", "position"));
+        Assert.Equal("(40, 0, 80), rotation = (0, 1, 0, 0)", Field("PlayerTruck", "position"));
         Run("drive PlayerTruck Checkpoint0", "drive PlayerTruck Checkpoint1", "drive PlayerTruck Waypoint2", "click Reset Truck");
         Assert.Equal("(40, 0, 100), rotation = (0, 0, 0, 1)", Field("PlayerTruck", "position"));
         Run("drive PlayerTruck Waypoint2", "key Joystick1Button13");
@@ -196,5 +196,11 @@ public class RaceTests : GameTest
         Assert.Contains("DrawTexture \"Credits3\"", Run("wait 0.2", "show"));
         Assert.Contains("DrawTexture \"Credits3\"", Run("wait 1.5", "key Mouse0", "wait 1", "show"));
         Assert.Contains("Loaded scene 0 \"menuScene\"", Run("wait 0.5"));
+
+        Start("Credits");
+        Part<Slideshow>("Credits").fadeSpeed = 2;
+        Run("wait 3.1", "key Space", "wait 0.3");
+        Assert.Contains("DrawTexture \"Credits2\"", Run("show"));
+        Assert.Contains("DrawTexture \"Credits3\"", Run("wait 0.3", "show"));
     }
 }

@@ -9,8 +9,6 @@ namespace UnityEngine
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public Quaternion inertiaTensorRotation = Quaternion.identity;
-
-        public void MovePosition(Vector3 position) { transform.position = position; }
     }
 
     public class Collider : Component

@@ -42,6 +42,13 @@ namespace UnityEngine
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
         public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
+        /// <summary>Turns z degrees about the z axis, then x about the x axis, then y about the y axis.</summary>
+        public static Quaternion Euler(float x, float y, float z)
+        {
+            double h = Math.PI / 360, cx = Math.Cos(x * h), sx = Math.Sin(x * h), cy = Math.Cos(y * h), sy = Math.Sin(y * h), cz = Math.Cos(z * h), sz = Math.Sin(z * h);
+            return new Quaternion((float)(cy * sx * cz + sy * cx * sz), (float)(sy * cx * cz - cy * sx * sz), (float)(cy * cx * sz - sy * sx * cz), (float)(cy * cx * cz + sy * sx * sz));
+        }
+
         /// <summary>Rotates the vector: v + 2w(q x v) + 2q x (q x v).</summary>
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {

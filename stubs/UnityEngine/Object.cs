@@ -155,6 +155,20 @@ namespace UnityEngine
 
         public Vector3 right { get { return rotation * Vector3.right; } }
 
+        /// <summary>The rotation as the angles that Quaternion.Euler takes, in degrees from 0 to 360.</summary>
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                Quaternion q = rotation;
+                double x = Math.Asin(Math.Clamp(2 * (q.w * q.x - q.y * q.z), -1, 1));
+                double y = Math.Atan2(2 * (q.x * q.z + q.w * q.y), 1 - 2 * (q.x * q.x + q.y * q.y));
+                double z = Math.Atan2(2 * (q.x * q.y + q.w * q.z), 1 - 2 * (q.x * q.x + q.z * q.z));
+                Func<double, float> degrees = r => (float)((r * 180 / Math.PI + 360) % 360);
+                return new Vector3(degrees(x), degrees(y), degrees(z));
+            }
+        }
+
         public Vector3 lossyScale
         {
             get
