@@ -77,7 +77,7 @@ public class menuScript : MonoBehaviour
     /*** PPref Read-In ***/
     if(PlayerPrefs.HasKey("JoystickMode"))
       joystickMode = PlayerPrefs.GetInt("JoystickMode") == 1;
-    // The key is written before it is read at line 94, so aiSkill is always 0, 1 or 2 on a fresh
+    // The key is written before it is read below, so aiSkill is always 0, 1 or 2 on a fresh
     // install. That matches the three labels used in OnGUI.
     if(!PlayerPrefs.HasKey("AISkill"))
       PlayerPrefs.SetInt("AISkill", 1);
@@ -156,7 +156,7 @@ public class menuScript : MonoBehaviour
     // Index 11 is the slot named "Steering" in buttonNames, which doubles as the focus name of the
     // "Hold for Controls" button while a controller is connected. Holding button 14 there shows
     // the layout only for as long as it is held, because this flag is recomputed every frame.
-    if(buttonIndex == 11 && mogaControllerManager.isControllerConnected() && Moga_Input.GetKey(KeyCode.Joystick1Button14))
+    if(buttonIndex == (int) buttons.ShowControls && mogaControllerManager.isControllerConnected() && Moga_Input.GetKey(KeyCode.Joystick1Button14))
       displayControls = true;
     else
       displayControls = false;
@@ -192,7 +192,7 @@ public class menuScript : MonoBehaviour
     // Focus is forced from buttonIndex only while a controller is connected, so mouse, touch and
     // keyboard users keep Unity's own focus handling.
     if(mogaControllerManager.isControllerConnected())
-      GUI.FocusControl(buttonNames[(int) buttonIndex]);
+      GUI.FocusControl(buttonNames[buttonIndex]);
     
     GUI.skin = customSkin;
     switch(menuState)
@@ -237,9 +237,9 @@ public class menuScript : MonoBehaviour
     // Each SetNextControlName must come right before its button, because OnGUI focuses the control
     // by this name through buttonIndex. A name that differs from the buttonNames entry would make
     // controller focus skip that button.
-    GUI.SetNextControlName(buttonNames[(int) buttons.Esay]);
-    if(GUI.Button(new Rect(rc.x+10, rc.y+40, skillButtonWidth, 50), buttonNames[(int)buttons.Esay]))
-      OnButtonSelected((int) buttons.Esay);
+    GUI.SetNextControlName(buttonNames[(int) buttons.Easy]);
+    if(GUI.Button(new Rect(rc.x+10, rc.y+40, skillButtonWidth, 50), buttonNames[(int)buttons.Easy]))
+      OnButtonSelected((int) buttons.Easy);
     GUI.SetNextControlName(buttonNames[(int) buttons.Medium]);
     if(GUI.Button(new Rect(rc.x+skillButtonWidth+20, rc.y+40, skillButtonWidth, 50), buttonNames[(int)buttons.Medium]))
       OnButtonSelected((int) buttons.Medium);
@@ -253,7 +253,7 @@ public class menuScript : MonoBehaviour
     if(mogaControllerManager.isControllerConnected())
     {
       /* I don't like the state of this button's functionality when we add more focusable buttons.  So we reset it back to its original value.  LOL. */
-      if(buttonIndex == (int) buttons.ShowControls+1)
+      if(buttonIndex == (int) buttons.ToggleThrottle)
         buttonIndex = (int) buttons.ShowControls;
 
       GUI.SetNextControlName(buttonNames[(int)buttons.ShowControls]);
@@ -386,7 +386,7 @@ public class menuScript : MonoBehaviour
         // Menu.
         buttonIndex = (int) buttons.Exit;
         break;
-      case (int) buttons.Esay:
+      case (int) buttons.Easy:
         aiSkill = 0;
         // Each skill choice is written at once, so it persists even if the next action loads
         // another scene.
@@ -438,14 +438,14 @@ public class menuScript : MonoBehaviour
       case (int) buttons.Race:
         break;
       case (int) buttons.ClockRace:
-      case (int) buttons.ClockRace+1:
+      case (int) buttons.FreeRide:
         buttonIndex--;
         break;
       case (int) buttons.BackToMenu:
         buttonIndex--;
         break;
       /* These are the same, and could likely be contained in one.  However, because they are all indices of buttons and do have different containers, I am keeping them separate.*/
-      case (int) buttons.Esay:
+      case (int) buttons.Easy:
       case (int) buttons.Medium:
       case (int) buttons.Hard:
       case (int) buttons.ToggleSteering:
@@ -473,15 +473,15 @@ public class menuScript : MonoBehaviour
         break;
       case (int) buttons.Exit:
         // Going down from the last page button moves into the skill row, starting with Easy.
-        buttonIndex = (int) buttons.Esay;
+        buttonIndex = (int) buttons.Easy;
         break;
       case (int) buttons.Race:
       case (int) buttons.ClockRace:
-      case (int) buttons.ClockRace+1:
+      case (int) buttons.FreeRide:
         buttonIndex++;
         break;
       case (int) buttons.BackToMenu:
-        buttonIndex = (int) buttons.Esay;
+        buttonIndex = (int) buttons.Easy;
         break;
       default:
         break;
@@ -502,9 +502,9 @@ public class menuScript : MonoBehaviour
       case (int) buttons.Exit:
       case (int) buttons.Race:
       case (int) buttons.ClockRace:
-      case (int) buttons.ClockRace+1:
+      case (int) buttons.FreeRide:
       case (int) buttons.BackToMenu:
-      case (int) buttons.Esay:
+      case (int) buttons.Easy:
         break;
       case (int) buttons.Medium:
       case (int) buttons.Hard:
@@ -530,11 +530,11 @@ public class menuScript : MonoBehaviour
       case (int) buttons.Exit:
       case (int) buttons.Race:
       case (int) buttons.ClockRace:
-      case (int) buttons.ClockRace+1:
+      case (int) buttons.FreeRide:
       case (int) buttons.BackToMenu:
-      case (int) buttons.ToggleSteering+1:
+      case (int) buttons.ToggleThrottle:
         break;
-      case (int) buttons.Esay:
+      case (int) buttons.Easy:
       case (int) buttons.Medium:
       case (int) buttons.Hard:
       case (int) buttons.ToggleSteering:
@@ -552,4 +552,4 @@ public enum MenuState { Main, Play }
 /// Each member is its index in buttonNames. ShowControls shares the "Steering" slot, the focus name
 /// of the "Hold for Controls" button while a controller is connected.
 /// </summary>
-public enum buttons { Play, Customize, Credits, Exit, Race, ClockRace, FreeRide, BackToMenu, Esay, Medium, Hard, ToggleSteering, ToggleThrottle, ShowControls = 11 }
+public enum buttons { Play, Customize, Credits, Exit, Race, ClockRace, FreeRide, BackToMenu, Easy, Medium, Hard, ToggleSteering, ToggleThrottle, ShowControls = 11 }
