@@ -99,10 +99,10 @@ public class Customizer : MonoBehaviour
 		button1Rect = new Rect(800-buttonWidth, 600-(buttonHeight*2), buttonWidth, buttonHeight);
 		button2Rect = new Rect(800-buttonWidth, 600-buttonHeight, buttonWidth, buttonHeight);
 		
-		frontSuspensionRect = new Rect(0, 0, (float)suspensionWindowWidth, (float)suspensionWindowHeight);
-		backSuspensionRect = new Rect(0, 600-suspensionWindowHeight, (float)suspensionWindowWidth, (float)suspensionWindowHeight);
+		frontSuspensionRect = new Rect(0, 0, suspensionWindowWidth, suspensionWindowHeight);
+		backSuspensionRect = new Rect(0, 600-suspensionWindowHeight, suspensionWindowWidth, suspensionWindowHeight);
 		
-		steeringWindowRect = new Rect(800-steeringWindowWidth, 0, (float)steeringWindowWidth, (float)steeringWindowHeight);
+		steeringWindowRect = new Rect(800-steeringWindowWidth, 0, steeringWindowWidth, steeringWindowHeight);
 		
 		// PlayerPrefs keys are built from wheel names, so frontWheel1 and backWheel1 must be
 		// assigned before Start runs.

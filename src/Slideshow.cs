@@ -85,9 +85,8 @@ public class Slideshow : MonoBehaviour
     }
     public void OnGUI()
     {
-        float a = alpha;
         Color color = GUI.color;
-        color.a = a;
+        color.a = alpha;
         GUI.color = color;
         // index is still -1 when an empty images array loads loadScene at once.
         if (index >= 0) GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), images[index]);

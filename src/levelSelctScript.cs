@@ -61,14 +61,14 @@ public class levelSelctScript : MonoBehaviour
         guiScale = this.gameObject.GetComponentInChildren(typeof(GUIScale)) as GUIScale;
         Input = this.gameObject.GetComponent(typeof(Moga_Input)) as Moga_Input;
         Moga_Input.RegisterMogaController();
-        GameObject gameObject = GameObject.Find("MogaControllerManager");
-        if (gameObject == null)
+        GameObject mogaManager = GameObject.Find("MogaControllerManager");
+        if (mogaManager == null)
         {
             Debug.LogError("Unable to find MOGA Controller Manager!");
         }
         else
         {
-            mogaControllerManager = gameObject.GetComponent("Moga_ControllerManager") as Moga_ControllerManager;
+            mogaControllerManager = mogaManager.GetComponent("Moga_ControllerManager") as Moga_ControllerManager;
             if (mogaControllerManager == null)
             {
                 Debug.LogError("Player script can't find MogaControllerManager, but can find the object it's on...");
@@ -92,7 +92,7 @@ public class levelSelctScript : MonoBehaviour
         GUI.Box(new Rect(10, 10, 670, 25), "Select Course");
         // The focused texture marks the selected cell only with a controller connected. Otherwise
         // the plain texture is always drawn.
-        image = (!mogaControllerManager.isControllerConnected()) ? ((Texture) Level1Texture) : ((buttonIndex != 0) ? ((Texture) Level1Texture) : ((Texture) Level1TextureFocused));
+        image = (!mogaControllerManager.isControllerConnected()) ? Level1Texture : ((buttonIndex != 0) ? Level1Texture : Level1TextureFocused);
         GUI.SetNextControlName(buttonNames[0]);
         if (GUI.Button(new Rect(20, 40, 155, 90), image))
         {
@@ -101,77 +101,77 @@ public class levelSelctScript : MonoBehaviour
         // Everything up to GUI.enabled = true is drawn disabled, so buttons 1 to 11 cannot be
         // clicked. The box drawn over each one labels it.
         GUI.enabled = false;
-        image = (!mogaControllerManager.isControllerConnected()) ? ((Texture) Level2Texture) : ((buttonIndex != 1) ? ((Texture) Level2Texture) : ((Texture) Level2TextureFocused));
+        image = (!mogaControllerManager.isControllerConnected()) ? Level2Texture : ((buttonIndex != 1) ? Level2Texture : Level2TextureFocused);
         GUI.SetNextControlName(buttonNames[1]);
         if (GUI.Button(new Rect(180, 40, 155, 90), image))
         {
             OnButtonSelected(1);
         }
         GUI.Box(new Rect(180, 40, 155, 90), "Full version only");
-        image = (!mogaControllerManager.isControllerConnected()) ? ((Texture) Level3Texture) : ((buttonIndex != 2) ? ((Texture) Level3Texture) : ((Texture) Level3TextureFocused));
+        image = (!mogaControllerManager.isControllerConnected()) ? Level3Texture : ((buttonIndex != 2) ? Level3Texture : Level3TextureFocused);
         GUI.SetNextControlName(buttonNames[2]);
         if (GUI.Button(new Rect(340, 40, 155, 90), image))
         {
             OnButtonSelected(2);
         }
         GUI.Box(new Rect(340, 40, 155, 90), "Full version only");
-        image = (!mogaControllerManager.isControllerConnected()) ? ((Texture) Level4Texture) : ((buttonIndex != 3) ? ((Texture) Level4Texture) : ((Texture) Level4TextureFocused));
+        image = (!mogaControllerManager.isControllerConnected()) ? Level4Texture : ((buttonIndex != 3) ? Level4Texture : Level4TextureFocused);
         GUI.SetNextControlName(buttonNames[3]);
         if (GUI.Button(new Rect(500, 40, 155, 90), image))
         {
             OnButtonSelected(3);
         }
         GUI.Box(new Rect(500, 40, 155, 90), "Full version only");
-        image = (!mogaControllerManager.isControllerConnected()) ? ((Texture) Level5Texture) : ((buttonIndex != 4) ? ((Texture) Level5Texture) : ((Texture) Level5TextureFocused));
+        image = (!mogaControllerManager.isControllerConnected()) ? Level5Texture : ((buttonIndex != 4) ? Level5Texture : Level5TextureFocused);
         GUI.SetNextControlName(buttonNames[4]);
         if (GUI.Button(new Rect(20, 190, 155, 90), image))
         {
             OnButtonSelected(4);
         }
         GUI.Box(new Rect(20, 190, 155, 90), "Full version only");
-        image = (!mogaControllerManager.isControllerConnected()) ? ((Texture) Level6Texture) : ((buttonIndex != 5) ? ((Texture) Level6Texture) : ((Texture) Level6TextureFocused));
+        image = (!mogaControllerManager.isControllerConnected()) ? Level6Texture : ((buttonIndex != 5) ? Level6Texture : Level6TextureFocused);
         GUI.SetNextControlName(buttonNames[5]);
         if (GUI.Button(new Rect(180, 190, 155, 90), image))
         {
             OnButtonSelected(5);
         }
         GUI.Box(new Rect(180, 190, 155, 90), "Full version only");
-        image = (!mogaControllerManager.isControllerConnected()) ? ((Texture) Level7Texture) : ((buttonIndex != 6) ? ((Texture) Level7Texture) : ((Texture) Level7TextureFocused));
+        image = (!mogaControllerManager.isControllerConnected()) ? Level7Texture : ((buttonIndex != 6) ? Level7Texture : Level7TextureFocused);
         GUI.SetNextControlName(buttonNames[6]);
         if (GUI.Button(new Rect(340, 190, 155, 90), image))
         {
             OnButtonSelected(6);
         }
         GUI.Box(new Rect(340, 190, 155, 90), "Full version only");
-        image = (!mogaControllerManager.isControllerConnected()) ? ((Texture) Level8Texture) : ((buttonIndex != 7) ? ((Texture) Level8Texture) : ((Texture) Level8TextureFocused));
+        image = (!mogaControllerManager.isControllerConnected()) ? Level8Texture : ((buttonIndex != 7) ? Level8Texture : Level8TextureFocused);
         GUI.SetNextControlName(buttonNames[7]);
         if (GUI.Button(new Rect(500, 190, 155, 90), image))
         {
             OnButtonSelected(7);
         }
         GUI.Box(new Rect(500, 190, 155, 90), "Full version only");
-        image = (!mogaControllerManager.isControllerConnected()) ? ((Texture) Level9Texture) : ((buttonIndex != 8) ? ((Texture) Level9Texture) : ((Texture) Level9TextureFocused));
+        image = (!mogaControllerManager.isControllerConnected()) ? Level9Texture : ((buttonIndex != 8) ? Level9Texture : Level9TextureFocused);
         GUI.SetNextControlName(buttonNames[8]);
         if (GUI.Button(new Rect(20, 340, 155, 90), image))
         {
             OnButtonSelected(8);
         }
         GUI.Box(new Rect(20, 340, 155, 90), "Full version only");
-        image = (!mogaControllerManager.isControllerConnected()) ? ((Texture) Level10Texture) : ((buttonIndex != 9) ? ((Texture) Level10Texture) : ((Texture) Level10TextureFocused));
+        image = (!mogaControllerManager.isControllerConnected()) ? Level10Texture : ((buttonIndex != 9) ? Level10Texture : Level10TextureFocused);
         GUI.SetNextControlName(buttonNames[9]);
         if (GUI.Button(new Rect(180, 340, 155, 90), image))
         {
             OnButtonSelected(9);
         }
         GUI.Box(new Rect(180, 340, 155, 90), "Full version only");
-        image = (!mogaControllerManager.isControllerConnected()) ? ((Texture) Level11Texture) : ((buttonIndex != 10) ? ((Texture) Level11Texture) : ((Texture) Level11TextureFocused));
+        image = (!mogaControllerManager.isControllerConnected()) ? Level11Texture : ((buttonIndex != 10) ? Level11Texture : Level11TextureFocused);
         GUI.SetNextControlName(buttonNames[10]);
         if (GUI.Button(new Rect(340, 340, 155, 90), image))
         {
             OnButtonSelected(10);
         }
         GUI.Box(new Rect(340, 340, 155, 90), "Full version only");
-        image = (!mogaControllerManager.isControllerConnected()) ? ((Texture) Level12Texture) : ((buttonIndex != 11) ? ((Texture) Level12Texture) : ((Texture) Level12TextureFocused));
+        image = (!mogaControllerManager.isControllerConnected()) ? Level12Texture : ((buttonIndex != 11) ? Level12Texture : Level12TextureFocused);
         GUI.SetNextControlName(buttonNames[11]);
         if (GUI.Button(new Rect(500, 340, 155, 90), image))
         {
