@@ -247,9 +247,7 @@ public class RaceManager : MonoBehaviour
 		int seconds = Mathf.FloorToInt(time) % 60;
 		int hundredths = (int)(Mathf.Round(time * 100) % 100.0f);
 
-		string timeString = "";
-
-		timeString = minutes.ToString();
+		string timeString = minutes.ToString();
 		timeString += ":";
 		if (seconds < 10) timeString += "0";
 		timeString += seconds.ToString();
@@ -267,7 +265,7 @@ public class RaceManager : MonoBehaviour
 
 		if (raceMode == RaceMode.FreeRide) return;
 
-		Rect areaRect = new Rect();
+		Rect areaRect;
 		int i;
 
 		// Player's Current Times
@@ -460,10 +458,10 @@ public class RaceManager : MonoBehaviour
 
 		// Shows a number each time the countdown crosses a whole second, and "RACE!" when it
 		// passes zero. From 5.0 that gives 4, 3, 2, 1, RACE!.
-		int ipt = Mathf.CeilToInt(raceCountdown);
-		if (ipt != Mathf.CeilToInt(prevTime))
+		int secondsLeft = Mathf.CeilToInt(raceCountdown);
+		if (secondsLeft != Mathf.CeilToInt(prevTime))
 		{
-			if (ipt > 0) DoFloaty(ipt.ToString(), playerRacer.transform.position);
+			if (secondsLeft > 0) DoFloaty(secondsLeft.ToString(), playerRacer.transform.position);
 			else DoFloaty("RACE!", playerRacer.transform.position);
 		}
 
@@ -500,9 +498,7 @@ public class RaceManager : MonoBehaviour
 		}
 		else
 		{
-			float hDir = 0;
-
-			hDir = Moga_Input.GetAxis("P1 Horizontal");
+			float hDir = Moga_Input.GetAxis("P1 Horizontal");
 			// Values become -1, 0 or 1 so a new press is found by comparing with lastHDir and
 			// holding the stick does not keep moving.
 			if (hDir != 0) hDir = Mathf.Sign(hDir); /*on the off chance they've chosen by DPad, set to 1 or -1*/

@@ -214,9 +214,7 @@ public class menuScript : MonoBehaviour
     // the control box keeps x = 500.
     rc.x = 0;
     GUI.Box(rc, string.Empty);
-    string label = null;
-
-    label = "Opponents' Skill Level: ";
+    string label = "Opponents' Skill Level: ";
     switch(aiSkill)
     {
     case 0:
