@@ -46,25 +46,25 @@ public class Slideshow : MonoBehaviour
     }
     public void Update()
     {
-        if (!(alpha >= 255.0f))
+        if (alpha < 255.0f)
         {
-            if (!(Time.time >= fadeTime))
+            if (Time.time < fadeTime)
             {
                 alpha = Mathf.Lerp(alpha, 1.0f, Time.deltaTime * fadeSpeed);
             }
         }
-        if (!(Time.time < fadeTime))
+        if (Time.time >= fadeTime)
         {
             alpha = Mathf.Lerp(alpha, 0, Time.deltaTime * fadeSpeed);
         }
-        if (!(Time.time < changeTime))
+        if (Time.time >= changeTime)
         {
             NextImage();
         }
         if (tapToSkip)
         {
             // Skipping only reacts before fadeTime, while the image is still fading in.
-            if (!(Time.time > fadeTime))
+            if (Time.time <= fadeTime)
             {
                 if (Input.anyKeyDown || Input.GetMouseButtonDown(0))
                 {
