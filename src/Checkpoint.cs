@@ -17,7 +17,7 @@ public class Checkpoint : MonoBehaviour
         if (raceManagerObject) raceManager = (RaceManager)raceManagerObject.GetComponent(typeof(RaceManager));
         if (!raceManager)
         {
-            Debug.LogError(("Checkpoint " + this.name) + " could not find RaceManager!");
+            Debug.LogError("Checkpoint " + this.name + " could not find RaceManager!");
         }
     }
     /// <summary>
@@ -26,7 +26,7 @@ public class Checkpoint : MonoBehaviour
     /// </summary>
     public void OnTriggerEnter(Collider other)
     {
-        RaceParticipant racer = (other.gameObject.GetComponentInChildren(typeof(RaceParticipant)) as RaceParticipant);
+        RaceParticipant racer = other.gameObject.GetComponentInChildren(typeof(RaceParticipant)) as RaceParticipant;
         if (!racer)
         {
             return;
